@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Microsoft.Xna.Framework;
+using PixelEngine;
 using Color = UnityEngine.Color;
 using Vector2 = UnityEngine.Vector2;
 using Vector3 = UnityEngine.Vector3;
@@ -141,13 +142,13 @@ public class SpriteBatch : MonoBehaviour
         }
     }
 
-    public void Draw(PixImage image, float x, float y, float depth, PixColor color, float scale)
+    public void Draw(PixImage image, float x, float y, float depth, PixColor color, float scale = 1)
     {
         Rectangle re = new Rectangle(0, 0, image.Width, image.Height);
         Draw(image, x, y, ref re, depth, color, scale);
     }
 
-    public void Draw(PixImage image, float x, float y, ref Rectangle srcRectangle, float depth, PixColor color, float scale)
+    public void Draw(PixImage image, float x, float y, ref Rectangle srcRectangle, float depth, PixColor color, float scale = 1)
     {
         // This zeroes the batch's stored Depth, and it stays 0 for every later Draw.
         if (!DepthEnabled)
@@ -183,7 +184,7 @@ public class SpriteBatch : MonoBehaviour
         items.Add(sbi);
     }
 
-    public void Draw(PixImage image, ref Rectangle destRectangle, ref Rectangle srcRectangle, float depth, PixColor color, float scale)
+    public void Draw(PixImage image, ref Rectangle destRectangle, ref Rectangle srcRectangle, float depth, PixColor color, float scale = 1)
     {
         if (!DepthEnabled)
         {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 
 namespace PixelEngine
 {
@@ -567,6 +568,11 @@ namespace PixelEngine
                     }
                 }
                 lastMousePosition = mousePosition;
+            }
+            if (UnityEngine.Input.touchCount == 2)
+            {
+                HandleMultiTouch(userInterface, PixTouch.FromUnityTouch(UnityEngine.Input.GetTouch(0)), PixTouch.FromUnityTouch(UnityEngine.Input.GetTouch(1)));
+                return;
             }
             for (int i = 0; i < UnityEngine.Input.touchCount; ++i)
             {

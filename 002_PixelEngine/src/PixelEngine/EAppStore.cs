@@ -1,0 +1,11 @@
+namespace PixelEngine
+{
+    public enum EAppStore
+    {
+        GooglePlay,
+        Amazon,
+        IOS,
+        Mac,
+        Nook
+    }
+}

@@ -1,0 +1,11 @@
+namespace PixelEngine
+{
+    /// <summary>
+    /// A thumbstick of the game pad.
+    /// </summary>
+    public enum EGamePad
+    {
+        Left,
+        Right
+    }
+}

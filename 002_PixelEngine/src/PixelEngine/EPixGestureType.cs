@@ -1,0 +1,12 @@
+namespace PixelEngine
+{
+    public enum EPixGestureType
+    {
+        Tap,
+        DoubleTap,
+        Drag,
+        Hold,
+        Flick,
+        Pinch
+    }
+}

@@ -1,0 +1,11 @@
+namespace PixelEngine
+{
+    public enum EPixTouchState
+    {
+        Pressed,
+        Moved,
+        Held,
+        Released,
+        Invalid
+    }
+}

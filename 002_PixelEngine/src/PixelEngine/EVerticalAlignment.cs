@@ -1,0 +1,11 @@
+namespace PixelEngine
+{
+    public enum EVerticalAlignment
+    {
+        Top,
+        Bottom,
+        Center,
+        Stretch,
+        Absolute
+    }
+}
