@@ -4,7 +4,7 @@ namespace PixelEngine
 {
     /// <summary>
     /// One axis of a thumbstick. With includeDPad, the D-pad gives the value while the stick is
-    /// centred.
+    /// centred on this axis.
     /// </summary>
     public class GamePadAxis : IInputAxis
     {
@@ -26,11 +26,16 @@ namespace PixelEngine
 
         public float GetValue(PixInputManager inputManager)
         {
-            Vector2 stick = inputManager.GamePadManager.GetStick(pad);
-            if (stick == Vector2.Zero && includeDPad)
+            float value = Component(inputManager.GamePadManager.GetStick(pad));
+            if (value == 0 && includeDPad)
             {
-                stick = inputManager.GamePadManager.DPad;
+                value = Component(inputManager.GamePadManager.DPad);
             }
+            return value;
+        }
+
+        private float Component(Vector2 stick)
+        {
             return axis == EGamePadAxis.LeftRight ? stick.X : stick.Y;
         }
     }
