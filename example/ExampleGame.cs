@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using AdventureLib;
 using PixelEngine;
 
@@ -41,7 +42,7 @@ namespace Example
 
             PixGameState options = new PixGameState();
             PushGameState(options);
-            OptionsMenu menu = new OptionsMenu(new System.Collections.Generic.List<OptionsMenuItem>
+            OptionsMenu menu = new OptionsMenu(new List<OptionsMenuItem>
             {
                 new PercentOptionsMenuItem("Volume", GameHost, "MasterVolume"),
                 new BooleanOptionsMenuItem("Hints", this, "ShowHints", "Off", "On", false)
