@@ -54,19 +54,13 @@ public class StoreAndContentTests
     }
 
     [Fact]
-    public void MasterVolumeIsTheListenerVolume()
+    public void ContentLoadsFromResourcesAndSoundsPlayTheirSourcesAtTheListenersVolume()
     {
         Start();
         Host.MasterVolume = 0.25f;
         Assert.Equal(0.25f, AudioListener.volume);
         AudioListener.volume = 0.5f;
         Assert.Equal(0.5f, Host.MasterVolume);
-    }
-
-    [Fact]
-    public void ContentLoadsFromResourcesAndSoundsPlayTheirSources()
-    {
-        Start();
         Assert.Equal(new[] { 1, 1 }, new[] { Host.LoadImage("pixel", "SingleWhitePixel").Width, Host.LoadImage("pixel", "SingleWhitePixel").Height });
         PixFont font = Host.LoadFont("font", "DefaultFont");
         Assert.Equal(new[] { 8, 8 }, new[] { font.CharWidth, font.CharHeight });

@@ -65,7 +65,7 @@ namespace UnityEngine
             return axes.TryGetValue(axisName, out float value) ? value : 0f;
         }
 
-        // Runner side: a console runner and tests play the engine's part with these.
+        // Runner side: a console runner and tests play Unity's part with these.
 
         public static void SetKey(KeyCode key, bool down)
         {
