@@ -43,8 +43,7 @@ namespace PixelEngine
         private void DrawBorder(Rectangle destination)
         {
             Rectangle source = new Rectangle(0, 0, 1, 1);
-            PixColor color = new PixColor(255, 255, 255, (int)(255 * ContentLayout.Alpha * Alpha));
-            PixGame.Instance.Scene.DrawImageAbsolute(PixGame.Instance.SingleWhitePixelImage, ID, ref source, ref destination, color);
+            PixGame.Instance.Scene.DrawImageAbsolute(PixGame.Instance.SingleWhitePixelImage, ID, ref source, ref destination, FadedColor(PixColor.White));
         }
     }
 }

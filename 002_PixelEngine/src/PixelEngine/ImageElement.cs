@@ -19,8 +19,7 @@ namespace PixelEngine
         {
             if (Image == null) return;
             Rectangle source = new Rectangle(0, 0, Image.Width, Image.Height);
-            PixColor color = new PixColor(255, 255, 255, (int)(255 * ContentLayout.Alpha * Alpha));
-            PixGame.Instance.Scene.DrawImageAbsolute(Image, ContentLayout.Offset.X, ContentLayout.Offset.Y, ID, ref source, color, 1);
+            PixGame.Instance.Scene.DrawImageAbsolute(Image, ContentLayout.Offset.X, ContentLayout.Offset.Y, ID, ref source, FadedColor(PixColor.White), 1);
         }
     }
 }

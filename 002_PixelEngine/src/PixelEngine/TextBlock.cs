@@ -40,8 +40,7 @@ namespace PixelEngine
 
         protected override void DrawContents()
         {
-            PixColor color = new PixColor(TextColor.R, TextColor.G, TextColor.B, (int)(TextColor.A * ContentLayout.Alpha * Alpha));
-            PixGame.Instance.Scene.DrawTextAbsolute(text, Font, ContentLayout.Offset.X, ContentLayout.Offset.Y, ID, color, 1);
+            PixGame.Instance.Scene.DrawTextAbsolute(text, Font, ContentLayout.Offset.X, ContentLayout.Offset.Y, ID, FadedColor(TextColor), 1);
         }
     }
 }

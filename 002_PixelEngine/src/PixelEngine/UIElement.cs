@@ -265,11 +265,19 @@ namespace PixelEngine
 					p.Y,
 					ID, // Needs to stay in front of dialog wrapper but in back of all other UI elements
 					ref rect,
-					new PixColor((int)backgroundColor.R, (int)backgroundColor.G, (int)backgroundColor.B, (int)(backgroundColor.A * ContentLayout.Alpha * Alpha)),
+					FadedColor(backgroundColor),
 					1);
 			}
 
 			DrawContents();
+		}
+
+		/// <summary>
+		/// The colour with its alpha multiplied by the layout's alpha and this element's Alpha.
+		/// </summary>
+		protected PixColor FadedColor(PixColor color)
+		{
+			return new PixColor(color.R, color.G, color.B, (int)(color.A * ContentLayout.Alpha * Alpha));
 		}
 
 		/// <summary>
