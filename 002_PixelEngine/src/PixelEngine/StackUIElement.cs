@@ -51,20 +51,23 @@ namespace PixelEngine
         public override void UpdateContentLayout()
         {
             float room = horizontal ? ContentLayout.Width : ContentLayout.Height;
+            float[] lengths = new float[children.Count];
             int greedyCount = 0;
-            foreach (UIElement child in children)
+            for (int i = 0; i < children.Count; i++)
             {
+                UIElement child = children[i];
                 if (!child.Visible || IsAbsolute(child)) continue;
-                float along, across;
-                GetChildSize(child, out along, out across);
-                room -= along;
+                float across;
+                GetChildSize(child, out lengths[i], out across);
+                room -= lengths[i];
                 if (child.Greedy) ++greedyCount;
             }
 
             float position = horizontal ? ContentLayout.Offset.X : ContentLayout.Offset.Y;
             float childAlpha = ContentLayout.Alpha * alpha;
-            foreach (UIElement child in children)
+            for (int i = 0; i < children.Count; i++)
             {
+                UIElement child = children[i];
                 if (!child.Visible) continue;
                 if (IsAbsolute(child))
                 {
@@ -72,8 +75,7 @@ namespace PixelEngine
                     continue;
                 }
 
-                float length, across;
-                GetChildSize(child, out length, out across);
+                float length = lengths[i];
                 if (child.Greedy && room > 0) length += room / greedyCount;
 
                 if (horizontal)
