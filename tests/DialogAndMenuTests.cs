@@ -47,10 +47,11 @@ public class DialogAndMenuTests
     }
 
     [Fact]
-    public void SimpleInputDialogRunsTheClickedInput()
+    public void ASimpleInputDialogOverAnotherRootTakesTheKeyAlone()
     {
         Start();
         List<string> log = new List<string>();
+        AddRoot(new SimpleInputDialog(new TextBlock("Below"), new DialogInput { ButtonName = "MenuBack", Text = "Back", Action = () => log.Add("below") }));
         SimpleInputDialog dialog = new SimpleInputDialog(new TextBlock("Hi"),
             new DialogInput { ButtonName = "MenuBack", Text = "Back", Action = () => log.Add("back") });
         dialog.CloseAction = () => log.Add("close");
@@ -67,6 +68,18 @@ public class DialogAndMenuTests
         OptionsMenu menu = new OptionsMenu(new List<OptionsMenuItem> { percent, boolean, new BooleanOptionsMenuItem("Hidden", settings, "Flag", "a", "b", false) { Visible = false }, new OptionsMenuItem("Last") });
         menu.SelectIndex(0, false);
         return AddRoot(menu);
+    }
+
+    [Fact]
+    public void OptionsValuesEndAtOneRightEdge()
+    {
+        Start();
+        PercentOptionsMenuItem percent;
+        BooleanOptionsMenuItem boolean;
+        Menu(new Settings { Volume = 0.95f }, out percent, out boolean);
+        Frame();
+        UILayout a = percent.ValueText.Child.ContentLayout, b = boolean.ValueText.Child.ContentLayout;
+        Assert.Equal(a.Offset.X + a.Width, b.Offset.X + b.Width);
     }
 
     [Fact]

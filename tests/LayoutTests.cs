@@ -50,6 +50,17 @@ public class LayoutTests
     }
 
     [Fact]
+    public void ADialogsStretchedContentsTakeTheRoomLeftAndPutItsButtonsAtTheBottom()
+    {
+        Start();
+        SimpleInputDialog dialog = AddRoot(new SimpleInputDialog(new TextBlock("Hi"), new DialogInput { ButtonName = "Yes", Text = "Yes" }, new DialogInput { ButtonName = "No", Text = "No" }));
+        Frame();
+        UILayout contents = dialog.Children[0].ContentLayout, buttons = dialog.Children[1].ContentLayout;
+        Assert.Equal(240f, buttons.Offset.Y + buttons.Height);
+        Assert.Equal(buttons.Offset.Y, contents.Height);
+    }
+
+    [Fact]
     public void NinePatchesDrawNineSlices()
     {
         Start();

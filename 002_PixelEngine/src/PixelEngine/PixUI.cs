@@ -4,9 +4,9 @@ using Microsoft.Xna.Framework;
 namespace PixelEngine
 {
     /// <summary>
-    /// The root elements of one game state, each laid out over the whole screen. Touches and
-    /// gestures go to the element that captured the touch, else to the topmost (last added) visible
-    /// root under the point.
+    /// The root elements of one game state, each laid out over the whole screen. Keys go to the
+    /// visible roots from the topmost (last added) down. Touches and gestures go to the element
+    /// that captured the touch, else to the topmost visible root under the point.
     /// </summary>
     public class PixUI
     {
@@ -74,10 +74,11 @@ namespace PixelEngine
 
         public void HandleInput(PixInputManager inputManager)
         {
-            foreach (UIElement element in elements.ToArray())
+            UIElement[] roots = elements.ToArray();
+            for (int i = roots.Length - 1; i >= 0; i--)
             {
-                if (element.Visible)
-                    element.HandleInput(inputManager);
+                if (roots[i].Visible)
+                    roots[i].HandleInput(inputManager);
             }
         }
 

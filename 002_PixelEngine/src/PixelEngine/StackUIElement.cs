@@ -4,9 +4,9 @@ namespace PixelEngine
 {
     /// <summary>
     /// Lays its visible children out one after another along one axis, each in a slot of its own
-    /// size along the stack and the stack's full size across it. Greedy children share the room
-    /// left over. An Absolute child gets the whole stack, like Left or Top, and does not move its
-    /// siblings or count toward the stack's length.
+    /// size along the stack and the stack's full size across it. Greedy children, and children
+    /// stretched along the stack, share the room left over. An Absolute child gets the whole
+    /// stack, like Left or Top, and does not move its siblings or count toward the stack's length.
     /// </summary>
     public class StackUIElement : ListUIElement
     {
@@ -20,6 +20,11 @@ namespace PixelEngine
         private bool IsAbsolute(UIElement child)
         {
             return horizontal ? child.HorizontalAlignment == EHorizontalAlignment.Absolute : child.VerticalAlignment == EVerticalAlignment.Absolute;
+        }
+
+        private bool SharesRoom(UIElement child)
+        {
+            return child.Greedy || (horizontal ? child.HorizontalAlignment == EHorizontalAlignment.Stretch : child.VerticalAlignment == EVerticalAlignment.Stretch);
         }
 
         /// <summary>
@@ -60,7 +65,7 @@ namespace PixelEngine
                 float across;
                 GetChildSize(child, out lengths[i], out across);
                 room -= lengths[i];
-                if (child.Greedy) ++greedyCount;
+                if (SharesRoom(child)) ++greedyCount;
             }
 
             float position = horizontal ? ContentLayout.Offset.X : ContentLayout.Offset.Y;
@@ -76,7 +81,7 @@ namespace PixelEngine
                 }
 
                 float length = lengths[i];
-                if (child.Greedy && room > 0) length += room / greedyCount;
+                if (SharesRoom(child) && room > 0) length += room / greedyCount;
 
                 if (horizontal)
                     child.SetLayout(new UILayout(new Vector2(position, ContentLayout.Offset.Y), length, ContentLayout.Height, childAlpha));
