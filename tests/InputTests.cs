@@ -88,6 +88,7 @@ public class InputTests
         Input.SetAxis("DPadY", -1);
         Frame();
         Assert.Equal(new[] { 0.5f, -1f, 0f, 0f }, new[] { input.GetAxis("MoveLeftRight"), input.GetAxis("MoveUpDown"), input.GetAxis("LookUpDown"), input.GetAxis("Unknown") });
+        Assert.Throws<System.ArgumentException>(() => Input.GetAxis("LeftTrigger"));
         Input.SetAxis("LeftStickX", 0);
         Input.SetKey(KeyCode.LeftArrow, true);
         Frame();

@@ -1,6 +1,8 @@
-// Stand-in for the Unity engine (not rebuilt): input state that a console runner or tests fill in.
+// Stand-in for the Unity engine (not rebuilt): input state that a console runner or tests fill in,
+// on the axes that ProjectSettings/InputManager.asset beside the program defines.
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace UnityEngine
 {
@@ -11,6 +13,7 @@ namespace UnityEngine
         private static readonly bool[] mouseButtons = new bool[3];
         private static readonly bool[] lastMouseButtons = new bool[3];
         private static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+        private static HashSet<string> definedAxes;
         private static Touch[] touches = Array.Empty<Touch>();
         private static string[] joystickNames = Array.Empty<string>();
 
@@ -60,8 +63,25 @@ namespace UnityEngine
             return !keys.Contains(key) && lastKeys.Contains(key);
         }
 
+        /// <summary>Throws, as Unity does, for an axis that ProjectSettings/InputManager.asset beside the program does not define.</summary>
         public static float GetAxis(string axisName)
         {
+            if (definedAxes == null)
+            {
+                definedAxes = new HashSet<string>();
+                foreach (string line in File.ReadLines(Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "InputManager.asset")))
+                {
+                    string entry = line.Trim();
+                    if (entry.StartsWith("m_Name:"))
+                    {
+                        definedAxes.Add(entry.Substring("m_Name:".Length).Trim());
+                    }
+                }
+            }
+            if (!definedAxes.Contains(axisName))
+            {
+                throw new ArgumentException("Input axis " + axisName + " is not set up in the Input Manager.");
+            }
             return axes.TryGetValue(axisName, out float value) ? value : 0f;
         }
 
