@@ -39,18 +39,19 @@ public class DrawingTests
             Host.DrawImage(font, 0, 0, 0.5f, red);
             Host.DrawImage(font, 0.5f, ref dest, red);
             Host.DrawImage(font, 10, 20, 2f, red, 0, new Microsoft.Xna.Framework.Vector2(4, 4), 1);
+            Host.DrawImage(font, 10, 20, 3f, ref glyph, red, MathHelper.PiOver2, new Microsoft.Xna.Framework.Vector2(4, 4), 1);
         });
         Frame();
 
         Quad[] quads = Quads("DefaultFont").OrderBy(q => q.Depth).ThenBy(q => q.X).ThenBy(q => q.Width).ToArray();
-        Assert.Equal(new[] { "0 0 128 48", "10 20 8 8", "10 20 16 16", "30 40 20 10", "30 40 20 10", "6 16 128 48" },
-            quads.Select(q => q.X + " " + q.Y + " " + q.Width + " " + q.Height));
+        Assert.Equal(new[] { "0 0 128 48", "10 20 8 8", "10 20 16 16", "30 40 20 10", "30 40 20 10", "6 16 128 48", "6 24 8 -8" },
+            quads.Select(q => Math.Round(q.X) + " " + Math.Round(q.Y) + " " + Math.Round(q.Width) + " " + Math.Round(q.Height)));
         Assert.Equal(new[] { 0.125f, 0.5f, 0.125f, 2 / 3f, 0.0625f, 0.5f, 0.0625f, 2 / 3f },
             quads[1].UV.SelectMany(uv => new[] { uv.x, uv.y }));
         Assert.Equal(new UnityEngine.Color(1, 0, 0, 1), quads[1].Color);
         Assert.Equal(0.3f + 999.7f * 0.5f * 0.99f, quads[1].Depth, 3);
-        Assert.Equal(new[] { 8, 8, 8, 8, 8, 9 }, quads.Select(q => q.Layer));
-        Assert.Throws<Exception>(() => Host.DrawImage(font, 0, 0, 0, ref glyph, red, 1, Microsoft.Xna.Framework.Vector2.Zero, 1));
+        Assert.Equal(quads[1].UV, quads[6].UV);
+        Assert.Equal(new[] { 8, 8, 8, 8, 8, 9, 9 }, quads.Select(q => q.Layer));
     }
 
     [Fact]

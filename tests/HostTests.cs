@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using PixelEngine;
@@ -67,6 +68,25 @@ public class HostTests
         Assert.False(Application.quitRequested);
         Frame();
         Assert.True(Application.quitRequested);
+    }
+
+    [Fact]
+    public void TheKeyboardAnswersOnceOnTheUpdateAfterItIsDoneOrCancelled()
+    {
+        Start();
+        List<string> answers = new List<string>();
+        KeyboardInputCallback callback = (text, userData) => answers.Add((text ?? "null") + "/" + userData);
+        Host.GetKeyboardInput("Name", "Your name", "Ann", callback, 1);
+        TouchScreenKeyboard.lastOpened.text = "Bob";
+        Frame();
+        Assert.Empty(answers);
+        TouchScreenKeyboard.lastOpened.done = true;
+        Frame();
+        Frame();
+        Host.GetKeyboardInput("Name", "Your name", "Ann", callback, 2);
+        TouchScreenKeyboard.lastOpened.wasCanceled = true;
+        Frame();
+        Assert.Equal(new[] { "Bob/1", "null/2" }, answers);
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using PixelEngine;
 using UnityEngine;
@@ -51,6 +52,18 @@ public class StoreAndContentTests
         Assert.Equal(1, billing.PurchasesAnswered);
         Assert.False(billing.Paid);
         Assert.Empty(Application.openedURLs);
+    }
+
+    [Fact]
+    public void ContentStreamsReadTheirResourceOrNameTheMissingPath()
+    {
+        Start();
+        using (Stream stream = Host.OpenContentStream("Level"))
+        {
+            Assert.Equal("Level 1\n", new StreamReader(stream).ReadToEnd());
+            Assert.False(stream.CanWrite);
+        }
+        Assert.Contains("Levels\\Two", Assert.Throws<FileNotFoundException>(() => Host.OpenContentStream("Levels\\Two")).Message);
     }
 
     [Fact]

@@ -19,6 +19,9 @@ public class UnityHost : UnityEngine.MonoBehaviour
 	private PixelEngine.PixImage image;
 	private PixelEngine.PixGame pixGame;
 	private UnityEngine.Camera uiCamera;
+	private UnityEngine.TouchScreenKeyboard keyboard;
+	private KeyboardInputCallback keyboardCallback;
+	private object keyboardUserData;
 	public PixGame PixGame
 	{
 		get
@@ -238,12 +241,20 @@ public class UnityHost : UnityEngine.MonoBehaviour
 
 	public void GetKeyboardInput(string title, string description, string defaultText, KeyboardInputCallback callback, object userData)
 	{
-		callback("Dummy Text", userData);
+		// Update calls back once the keyboard is done or cancelled.
+		keyboard = UnityEngine.TouchScreenKeyboard.Open(defaultText);
+		keyboardCallback = callback;
+		keyboardUserData = userData;
 	}
 
 	public System.IO.Stream OpenContentStream(string path)
 	{
-		throw new Exception("Unity can't open content streams yet");
+		UnityEngine.TextAsset content = UnityEngine.Resources.Load(path.Replace("\\", "/")) as UnityEngine.TextAsset;
+		if (content == null)
+		{
+			throw new FileNotFoundException("No content at " + path, path);
+		}
+		return new MemoryStream(content.bytes, false);
 	}
 
 	public PixImage LoadImage(string imageName, string imagePath)
@@ -338,7 +349,7 @@ public class UnityHost : UnityEngine.MonoBehaviour
 
 	public void DrawImage(PixImage image, float x, float y, float depth, ref Microsoft.Xna.Framework.Rectangle srcRect, PixColor color, float rotation, Microsoft.Xna.Framework.Vector2 origin, float scale)
 	{
-		throw new Exception("Not supported!");
+		SpriteBatch.GetSpriteBatch(image, depth).Draw(image, (int) x, (int) y, ref srcRect, depth, color, rotation, origin);
 	}
 
 	public void DrawText(StringBuilder stringBuilder, PixFont font, float x, float y, float depth, PixColor color, float scale)
@@ -371,6 +382,13 @@ public class UnityHost : UnityEngine.MonoBehaviour
 
 			if (AppStore.InAppPurchase != null) {
 				AppStore.InAppPurchase.Update (UnityEngine.Time.deltaTime);
+			}
+
+			// A cancelled keyboard answers null, as XNA's keyboard input does.
+			if (keyboard != null && (keyboard.done || keyboard.wasCanceled)) {
+				UnityEngine.TouchScreenKeyboard closed = keyboard;
+				keyboard = null;
+				keyboardCallback (closed.wasCanceled ? null : closed.text, keyboardUserData);
 			}
 
 			pixGame.UpdateInternal (UnityEngine.Time.deltaTime);

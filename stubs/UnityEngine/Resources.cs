@@ -9,7 +9,7 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
-        /// <summary>Tries path + ".png", ".wav", ".mat" in that order; the same path gives the same object; none found gives null.</summary>
+        /// <summary>Tries path + ".png", ".wav", ".mat", ".txt", ".bytes" in that order; the same path gives the same object; none found gives null.</summary>
         public static Object Load(string path)
         {
             if (loaded.TryGetValue(path, out Object cached))
@@ -30,6 +30,14 @@ namespace UnityEngine
             else if (File.Exists(file + ".mat"))
             {
                 result = new Material();
+            }
+            else if (File.Exists(file + ".txt"))
+            {
+                result = new TextAsset(File.ReadAllBytes(file + ".txt"));
+            }
+            else if (File.Exists(file + ".bytes"))
+            {
+                result = new TextAsset(File.ReadAllBytes(file + ".bytes"));
             }
             if (result == null)
             {
