@@ -57,7 +57,7 @@ namespace PixelEngine
         {
             float room = horizontal ? ContentLayout.Width : ContentLayout.Height;
             float[] lengths = new float[children.Count];
-            int greedyCount = 0;
+            int sharingCount = 0;
             for (int i = 0; i < children.Count; i++)
             {
                 UIElement child = children[i];
@@ -65,7 +65,7 @@ namespace PixelEngine
                 float across;
                 GetChildSize(child, out lengths[i], out across);
                 room -= lengths[i];
-                if (SharesRoom(child)) ++greedyCount;
+                if (SharesRoom(child)) ++sharingCount;
             }
 
             float position = horizontal ? ContentLayout.Offset.X : ContentLayout.Offset.Y;
@@ -81,7 +81,7 @@ namespace PixelEngine
                 }
 
                 float length = lengths[i];
-                if (SharesRoom(child) && room > 0) length += room / greedyCount;
+                if (SharesRoom(child) && room > 0) length += room / sharingCount;
 
                 if (horizontal)
                     child.SetLayout(new UILayout(new Vector2(position, ContentLayout.Offset.Y), length, ContentLayout.Height, childAlpha));
