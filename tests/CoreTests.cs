@@ -129,7 +129,7 @@ public class CoreTests
         AddRoot(new OptionsMenu(new List<OptionsMenuItem> { new BooleanOptionsMenuItem("Go", new Settings(), "Flag", "no", "yes", false) }));
         Frame();
         Assert.Equal(0, below.Updates);
-        Assert.Equal(6, Quads("DefaultFont").Count);
+        Assert.Equal(4, Quads("DefaultFont").Count);
 
         Key(KeyCode.Escape);
         Assert.Equal(new[] { "MenuMove" }, SoundsPlayed());

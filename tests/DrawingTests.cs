@@ -38,13 +38,13 @@ public class DrawingTests
             Host.DrawImage(font, 0.5f, ref glyph, ref dest, red);
             Host.DrawImage(font, 0, 0, 0.5f, red);
             Host.DrawImage(font, 0.5f, ref dest, red);
-            Host.DrawImage(font, 10, 20, 2f, red, 0, new Microsoft.Xna.Framework.Vector2(4, 4), 1);
-            Host.DrawImage(font, 10, 20, 3f, ref glyph, red, MathHelper.PiOver2, new Microsoft.Xna.Framework.Vector2(4, 4), 1);
+            Host.DrawImage(font, 10, 20, 2f, red, 0, new Microsoft.Xna.Framework.Vector2(4, 4), 2);
+            Host.DrawImage(font, 10, 20, 3f, ref glyph, red, MathHelper.PiOver2, new Microsoft.Xna.Framework.Vector2(4, 4), 2);
         });
         Frame();
 
         Quad[] quads = Quads("DefaultFont").OrderBy(q => q.Depth).ThenBy(q => q.X).ThenBy(q => q.Width).ToArray();
-        Assert.Equal(new[] { "0 0 128 48", "10 20 8 8", "10 20 16 16", "30 40 20 10", "30 40 20 10", "6 16 128 48", "6 24 8 -8" },
+        Assert.Equal(new[] { "0 0 128 48", "10 20 8 8", "10 20 16 16", "30 40 20 10", "30 40 20 10", "2 12 256 96", "2 28 16 -16" },
             quads.Select(q => Math.Round(q.X) + " " + Math.Round(q.Y) + " " + Math.Round(q.Width) + " " + Math.Round(q.Height)));
         Assert.Equal(new[] { 0.125f, 0.5f, 0.125f, 2 / 3f, 0.0625f, 0.5f, 0.0625f, 2 / 3f },
             quads[1].UV.SelectMany(uv => new[] { uv.x, uv.y }));

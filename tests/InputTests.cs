@@ -131,10 +131,12 @@ public class InputTests
         Mouse(10, 10, true);
         Mouse(60, 10, true);
         Mouse(60, 10, false);
+        Mouse(10, 10, true);
+        Mouse(150, 10, false);
         for (int i = 0; i < 12; i++) Mouse(10, 10, true);
         recorder.Log.RemoveAll(entry => entry == "");
         Assert.Equal(new[] { "Tap 10,10 0,0", "DoubleTap 10,10 0,0", "Tap 20,10 0,0", "Drag 20,10 10,0", "Drag 150,10 130,0",
-            "Flick 10,10 700,0", "Drag 60,10 50,0", "Hold 10,10 0,0" }, recorder.Log);
+            "Flick 10,10 466.66666,0", "Drag 60,10 50,0", "Flick 10,10 1400,0", "Hold 10,10 0,0" }, recorder.Log);
     }
 
     [Fact]

@@ -68,13 +68,15 @@ public class LayoutTests
         PixImage image = new PixImage(texture);
         GameUnderTest.Scene.Add(new NinePatchDrawable(image) { X = 10, Y = 20, Width = 40, Height = 30 });
         AddRoot(new NinePatch(image) { Child = new UIElement { Width = 20, Height = 10 }, HorizontalAlignment = EHorizontalAlignment.Right });
+        AddRoot(new NinePatch(image, 2) { Child = new UIElement { Width = 20, Height = 10 }, HorizontalAlignment = EHorizontalAlignment.Left });
         Frame();
 
         List<Quad> slices = Quads("nine");
         Assert.Equal(new[] { "10 20 4 4", "10 24 4 22", "10 46 4 4", "14 20 32 4", "14 24 32 22", "14 46 32 4", "46 20 4 4", "46 24 4 22", "46 46 4 4" },
             slices.Where(q => q.Layer == 8).OrderBy(q => q.X).ThenBy(q => q.Y).Select(q => q.X + " " + q.Y + " " + q.Width + " " + q.Height));
         Assert.Equal(new[] { "380 0 4 4", "380 4 4 2", "380 6 4 4", "384 0 12 4", "384 4 12 2", "384 6 12 4", "396 0 4 4", "396 4 4 2", "396 6 4 4" },
-            slices.Where(q => q.Layer == 9).OrderBy(q => q.X).ThenBy(q => q.Y).Select(q => q.X + " " + q.Y + " " + q.Width + " " + q.Height));
+            slices.Where(q => q.Layer == 9 && q.X >= 380).OrderBy(q => q.X).ThenBy(q => q.Y).Select(q => q.X + " " + q.Y + " " + q.Width + " " + q.Height));
+        Assert.Equal(4, slices.Count(q => q.Width == 2 && q.Height == 2));
         Quad middle = slices.First(q => q.Width == 32 && q.Height == 22);
         Assert.Equal(new[] { 4 / 9f, 4 / 9f, 5 / 9f, 5 / 9f }, new[] { middle.UV[3].x, middle.UV[0].y, middle.UV[0].x, middle.UV[3].y });
     }

@@ -89,6 +89,9 @@ public class StoreAndContentTests
         instance.IsLooped = true;
         instance.Volume = 0.5f;
         instance.Play();
+        int sources = UnityEngine.Object.FindObjectsOfType<AudioSource>().Length;
+        instance.Play();
+        Assert.Equal(sources, UnityEngine.Object.FindObjectsOfType<AudioSource>().Length);
         AudioSource source = UnityEngine.Object.FindObjectsOfType<AudioSource>()[^1];
         Assert.Equal(new Vector3(1, 2, 3), source.transform.position);
         Assert.True(source.loop && source.volume == 0.5f && instance.IsPlaying());

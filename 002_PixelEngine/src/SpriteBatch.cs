@@ -217,13 +217,13 @@ public class SpriteBatch : MonoBehaviour
     /// These are set from the rotation just before the RotatePoint calls that read them.
     /// </summary>
     float s, c;
-    public void Draw(PixImage image, float x, float y, float depth, PixColor color, float rotation, Microsoft.Xna.Framework.Vector2 origin)
+    public void Draw(PixImage image, float x, float y, float depth, PixColor color, float rotation, Microsoft.Xna.Framework.Vector2 origin, float scale = 1)
     {
         Rectangle re = new Rectangle(0, 0, image.Width, image.Height);
-        Draw(image, x, y, ref re, depth, color, rotation, origin);
+        Draw(image, x, y, ref re, depth, color, rotation, origin, scale);
     }
 
-    public void Draw(PixImage image, float x, float y, ref Rectangle srcRectangle, float depth, PixColor color, float rotation, Microsoft.Xna.Framework.Vector2 origin)
+    public void Draw(PixImage image, float x, float y, ref Rectangle srcRectangle, float depth, PixColor color, float rotation, Microsoft.Xna.Framework.Vector2 origin, float scale = 1)
     {
         if (!DepthEnabled)
         {
@@ -245,12 +245,12 @@ public class SpriteBatch : MonoBehaviour
 
 
         // Corner offsets are relative to the flipped (x, y). Height is negative because world y
-        // points up.
+        // points up. Scale sizes the quad and its origin alike.
         sbi.Vertices = new Vector3[] { 
-        RotatePoint(x, srcRectangle.Width, PixGame.Instance.ScreenHeight - y, -srcRectangle.Height, Depth, origin),
-        RotatePoint(x, srcRectangle.Width, PixGame.Instance.ScreenHeight - y, 0, Depth, origin),
-        RotatePoint(x, 0, PixGame.Instance.ScreenHeight - y, -srcRectangle.Height, Depth, origin),
-        RotatePoint(x, 0, PixGame.Instance.ScreenHeight - y, 0, Depth, origin)
+        RotatePoint(x, srcRectangle.Width * scale, PixGame.Instance.ScreenHeight - y, -srcRectangle.Height * scale, Depth, origin * scale),
+        RotatePoint(x, srcRectangle.Width * scale, PixGame.Instance.ScreenHeight - y, 0, Depth, origin * scale),
+        RotatePoint(x, 0, PixGame.Instance.ScreenHeight - y, -srcRectangle.Height * scale, Depth, origin * scale),
+        RotatePoint(x, 0, PixGame.Instance.ScreenHeight - y, 0, Depth, origin * scale)
     };
 
         sbi.Color = new Color((float)color.R / 255, (float)color.G / 255, (float)color.B / 255, (float)color.A / 255);

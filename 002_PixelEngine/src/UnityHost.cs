@@ -344,12 +344,12 @@ public class UnityHost : UnityEngine.MonoBehaviour
 
 	public void DrawImage(PixImage image, float x, float y, float depth, PixColor color, float rotation, Microsoft.Xna.Framework.Vector2 origin, float scale)
 	{
-		SpriteBatch.GetSpriteBatch(image, depth).Draw(image, (int) x, (int) y, depth, color, rotation, origin);
+		SpriteBatch.GetSpriteBatch(image, depth).Draw(image, (int) x, (int) y, depth, color, rotation, origin, scale);
 	}
 
 	public void DrawImage(PixImage image, float x, float y, float depth, ref Microsoft.Xna.Framework.Rectangle srcRect, PixColor color, float rotation, Microsoft.Xna.Framework.Vector2 origin, float scale)
 	{
-		SpriteBatch.GetSpriteBatch(image, depth).Draw(image, (int) x, (int) y, ref srcRect, depth, color, rotation, origin);
+		SpriteBatch.GetSpriteBatch(image, depth).Draw(image, (int) x, (int) y, ref srcRect, depth, color, rotation, origin, scale);
 	}
 
 	public void DrawText(StringBuilder stringBuilder, PixFont font, float x, float y, float depth, PixColor color, float scale)

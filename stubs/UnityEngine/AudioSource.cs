@@ -11,6 +11,8 @@ namespace UnityEngine
 
         public float volume { get; set; } = 1f;
 
+        public float pitch { get; set; } = 1f;
+
         public bool loop { get; set; }
 
         public float pan { get; set; }

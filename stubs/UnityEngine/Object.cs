@@ -27,5 +27,11 @@ namespace UnityEngine
             }
             return found.ToArray();
         }
+
+        /// <summary>Takes a GameObject out of the scene, so lookups no longer find it.</summary>
+        public static void Destroy(Object obj)
+        {
+            GameObject.all.Remove(obj as GameObject);
+        }
     }
 }

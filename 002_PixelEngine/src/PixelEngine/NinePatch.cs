@@ -56,12 +56,11 @@ namespace PixelEngine
 		}
 
 		/// <summary>
-		/// This resets the corner to half the image width, replacing any corner size given to the
-		/// constructor.
+		/// This keeps the corner size given to the constructor or to the last UpdateImage.
 		/// </summary>
 		public void UpdateImage()
 		{
-			UpdateImage(image.Width / 2);
+			UpdateImage(cornerTexelSize);
 		}
 
 		/// <summary>

@@ -77,8 +77,6 @@ namespace PixelEngine
             this.text2 = text2;
             this.invert = invert;
 
-            valueStack.Children.Add(valueText);
-
             UpdateBinding();
         }
 

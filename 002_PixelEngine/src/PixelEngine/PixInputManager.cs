@@ -400,9 +400,9 @@ namespace PixelEngine
                 {
                     if(pixTouch.Position != current.PositionOfLastVelocitySample)
                     {
-                        // Gives pixels per second. For example, (40,0) moved over 0.08 s gives
-                        // (500,0).
-                        current.Velocity = (pixTouch.Position - current.PositionOfLastVelocitySample) / current.SecondsSinceLastVelocitySample;
+                        // Gives pixels per second over the time since the last sample, this
+                        // frame included. For example, (40,0) moved over 0.08 s gives (500,0).
+                        current.Velocity = (pixTouch.Position - current.PositionOfLastVelocitySample) / (current.SecondsSinceLastVelocitySample + current.LastSecondsElapsed);
                         current.PositionOfLastVelocitySample = pixTouch.Position;
                         current.SecondsSinceLastVelocitySample = 0f;
                     }

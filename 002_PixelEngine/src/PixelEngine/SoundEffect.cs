@@ -31,7 +31,9 @@ namespace PixelEngine
             // position.
             go.transform.position = Camera.mainCamera.transform.position;
             source.volume = 1;
+            source.pitch = 1;
             source.loop = false;
+            source.pan = 0;
             source.Play();
         }
 
@@ -39,6 +41,7 @@ namespace PixelEngine
         {
             go.transform.position = Camera.mainCamera.transform.position;
             source.volume = volume;
+            source.pitch = pitch;
             source.loop = false;
             source.pan = pan;
             source.Play();
@@ -84,11 +87,15 @@ namespace PixelEngine
         }
 
         /// <summary>
-        /// Every call creates a new GameObject and AudioSource. Pause, Resume, IsPlaying and Stop
-        /// act only on the most recent one, and they throw if Play has never been called.
+        /// Every call destroys the last GameObject and AudioSource and creates new ones. Pause,
+        /// Resume, IsPlaying and Stop throw if Play has never been called.
         /// </summary>
         public void Play()
         {
+            if (source != null)
+            {
+                Object.Destroy(source.gameObject);
+            }
             GameObject go = new GameObject("SoundEffectInstance");
             go.transform.position = Camera.mainCamera.transform.position;
             source = go.AddComponent<AudioSource>();
