@@ -246,11 +246,12 @@ public class SpriteBatch : MonoBehaviour
 
         // Corner offsets are relative to the flipped (x, y). Height is negative because world y
         // points up. Scale sizes the quad and its origin alike.
+        origin *= scale;
         sbi.Vertices = new Vector3[] { 
-        RotatePoint(x, srcRectangle.Width * scale, PixGame.Instance.ScreenHeight - y, -srcRectangle.Height * scale, Depth, origin * scale),
-        RotatePoint(x, srcRectangle.Width * scale, PixGame.Instance.ScreenHeight - y, 0, Depth, origin * scale),
-        RotatePoint(x, 0, PixGame.Instance.ScreenHeight - y, -srcRectangle.Height * scale, Depth, origin * scale),
-        RotatePoint(x, 0, PixGame.Instance.ScreenHeight - y, 0, Depth, origin * scale)
+        RotatePoint(x, srcRectangle.Width * scale, PixGame.Instance.ScreenHeight - y, -srcRectangle.Height * scale, Depth, origin),
+        RotatePoint(x, srcRectangle.Width * scale, PixGame.Instance.ScreenHeight - y, 0, Depth, origin),
+        RotatePoint(x, 0, PixGame.Instance.ScreenHeight - y, -srcRectangle.Height * scale, Depth, origin),
+        RotatePoint(x, 0, PixGame.Instance.ScreenHeight - y, 0, Depth, origin)
     };
 
         sbi.Color = new Color((float)color.R / 255, (float)color.G / 255, (float)color.B / 255, (float)color.A / 255);
