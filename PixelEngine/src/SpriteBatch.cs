@@ -31,7 +31,7 @@ public class SpriteBatch : MonoBehaviour
     List<SpriteBatchItem> items = new List<SpriteBatchItem>();
 
     bool inUse = false;
-    bool neeedTriangleReset = false;
+    bool needTriangleReset = false;
     int previousVertexCount;
 
     public float Depth;
@@ -97,7 +97,7 @@ public class SpriteBatch : MonoBehaviour
     }
 
     /// <summary>
-    /// Initalize must run before the Texture setter, because the setter writes to meshRenderer's
+    /// Initialize must run before the Texture setter, because the setter writes to meshRenderer's
     /// material.
     /// </summary>
     protected static SpriteBatch CreateSpriteBatch(Texture2D texture)
@@ -105,12 +105,12 @@ public class SpriteBatch : MonoBehaviour
         GameObject go = new GameObject();
         go.AddComponent<SpriteBatch>();
         SpriteBatch spriteBatch = go.GetComponent<SpriteBatch>();
-        spriteBatch.Initalize();
+        spriteBatch.Initialize();
         spriteBatch.Texture = texture;
         return spriteBatch;
     }
 
-    public void Initalize()
+    public void Initialize()
     {
         meshRenderer = gameObject.AddComponent<MeshRenderer>();
 
@@ -288,7 +288,7 @@ public class SpriteBatch : MonoBehaviour
             triangles[triangleIndex++] = vertexIndex + 1;
             triangles[triangleIndex++] = vertexIndex + 2;
         }
-        neeedTriangleReset = true;
+        needTriangleReset = true;
     }
 
     public void UpdateMesh()
@@ -344,7 +344,7 @@ public class SpriteBatch : MonoBehaviour
 
         // Clearing first stops triangles that reference the old vertex count from being checked
         // against a new vertex array of a different length.
-        if (neeedTriangleReset)
+        if (needTriangleReset)
         {
             mesh.Clear();
         }
@@ -352,7 +352,7 @@ public class SpriteBatch : MonoBehaviour
         mesh.vertices = vertices;
         mesh.colors = colors;
         mesh.uv = uvs;
-        if (neeedTriangleReset)
+        if (needTriangleReset)
         {
             mesh.triangles = triangles;
         }

@@ -13,7 +13,7 @@ namespace PixelEngine
         public BorderedTouchButton(string buttonName)
         {
             ButtonName = buttonName;
-            leftWrapWdith = rightWrapWidth = topWrapHeight = bottomWrapHeight = PixGame.PixelScale;
+            leftWrapWidth = rightWrapWidth = topWrapHeight = bottomWrapHeight = PixGame.PixelScale;
         }
 
         public override bool HandleGesture(PixGesture gesture)

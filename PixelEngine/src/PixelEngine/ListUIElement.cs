@@ -91,12 +91,12 @@ namespace PixelEngine
 		/// Only the first visible child under the point is asked. If it returns null, later
 		/// overlapping children are not tried.
 		/// </summary>
-		public override UIElement AcceptsDrop(object dropObject, Vector2 dropPostion)
+		public override UIElement AcceptsDrop(object dropObject, Vector2 dropPosition)
 		{
-			var dropUI = FindChildContainingPoint(dropPostion);
+			var dropUI = FindChildContainingPoint(dropPosition);
 			if (dropUI != null)
 			{
-				return dropUI.AcceptsDrop(dropObject, dropPostion);
+				return dropUI.AcceptsDrop(dropObject, dropPosition);
 			}
 
 			return null;

@@ -419,7 +419,7 @@ namespace PixelEngine
                 if(pixTouch.TouchState == EPixTouchState.Moved)
                 {
                     //handle weird case where no touch movement occured
-                    if(pixTouch.Position == current.LastPostion)
+                    if(pixTouch.Position == current.LastPosition)
                     {
                         pixTouch.TouchState = EPixTouchState.Held;
                     }
@@ -429,7 +429,7 @@ namespace PixelEngine
                 {
                     case EPixTouchState.Moved:
                         //Drag gesture
-                        current.LastDelta = pixTouch.Position - current.LastPostion;
+                        current.LastDelta = pixTouch.Position - current.LastPosition;
                         HandleGesture(userInterface, new PixGesture
                         {
                             GestureType = EPixGestureType.Drag,
@@ -438,7 +438,7 @@ namespace PixelEngine
                             Delta = current.LastDelta
                         });
                         //Update touch info
-                        current.LastPostion = pixTouch.Position;
+                        current.LastPosition = pixTouch.Position;
                         // After 30 px from the start point, a long press can no longer fire.
                         if(distMoved >= 30)
                         {
@@ -518,7 +518,7 @@ namespace PixelEngine
                     touchStatus[pixTouch.TouchID] = new PixTouchStatus
                     {
                         StartPosition = pixTouch.Position,
-                        LastPostion = pixTouch.Position,
+                        LastPosition = pixTouch.Position,
                         PositionOfLastVelocitySample = pixTouch.Position
                     };
                 }

@@ -8,7 +8,7 @@ namespace PixelEngine
     public struct PixTouchStatus
     {
         public Vector2 StartPosition;
-        public Vector2 LastPostion;
+        public Vector2 LastPosition;
         public Vector2 PositionOfLastVelocitySample;
         public Vector2 Velocity;
         public Vector2 LastDelta;

@@ -8,7 +8,7 @@ namespace PixelEngine
 	/// </summary>
 	public class UIElementWrapper : UIElement
 	{
-		protected float leftWrapWdith = 0;
+		protected float leftWrapWidth = 0;
 		protected float rightWrapWidth = 0;
 		protected float topWrapHeight = 0;
 		protected float bottomWrapHeight = 0;
@@ -30,7 +30,7 @@ namespace PixelEngine
 				child.GetSize(out width, out height);
 			}
 
-			width += leftWrapWdith + rightWrapWidth;
+			width += leftWrapWidth + rightWrapWidth;
 			height += topWrapHeight + bottomWrapHeight;
 		}
 
@@ -41,8 +41,8 @@ namespace PixelEngine
 				// Alpha is multiplied down the tree, so nested fades compound. For example, 0.5
 				// and 0.5 give 0.25.
 				child.SetLayout(new UILayout(
-					new Vector2(ContentLayout.Offset.X + leftWrapWdith, ContentLayout.Offset.Y + topWrapHeight),
-					ContentLayout.Width - (leftWrapWdith + rightWrapWidth),
+					new Vector2(ContentLayout.Offset.X + leftWrapWidth, ContentLayout.Offset.Y + topWrapHeight),
+					ContentLayout.Width - (leftWrapWidth + rightWrapWidth),
 					ContentLayout.Height - (topWrapHeight + bottomWrapHeight),
 					ContentLayout.Alpha * alpha));
 			}
