@@ -53,7 +53,7 @@ namespace AdventureLib
                 OpenContainer();
             }
 
-            ((PixGameBase)PixGame.Instance).PlaySound("Click");
+            PixGame.Instance.PlaySound("Click");
         }
 
         public virtual void OpenContainer()

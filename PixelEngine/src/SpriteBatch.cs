@@ -163,10 +163,10 @@ public class SpriteBatch : MonoBehaviour
         // V is flipped because the source rectangle counts from the top. For example, with
         // ActualHeight 256, YOffset 64 and Bottom 32, v = (256 - 96) / 256 = 0.625.
         sbi.UVs = new Vector2[] { 
-        new Vector2( (float) ( image.XOffset + srcRectangle.Right) / (float) image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / (float)image.ActualHeight ),
-        new Vector2( (float) ( image.XOffset + srcRectangle.Right) / (float) image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Top)) / (float)image.ActualHeight ),
-        new Vector2( (float) ( image.XOffset + srcRectangle.Left) / (float) image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / (float)image.ActualHeight ),
-        new Vector2( (float) ( image.XOffset + srcRectangle.Left) / (float) image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Top)) / (float)image.ActualHeight )
+        new Vector2( (float) ( image.XOffset + srcRectangle.Right) / image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / image.ActualHeight ),
+        new Vector2( (float) ( image.XOffset + srcRectangle.Right) / image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Top)) / image.ActualHeight ),
+        new Vector2( (float) ( image.XOffset + srcRectangle.Left) / image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / image.ActualHeight ),
+        new Vector2( (float) ( image.XOffset + srcRectangle.Left) / image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Top)) / image.ActualHeight )
     };
 
         // Screen y grows downward, so it is flipped against ScreenHeight. For example, with
@@ -195,10 +195,10 @@ public class SpriteBatch : MonoBehaviour
         SpriteBatchItem sbi = SpriteBatchItem.Pool.ObtainObject();
 
         sbi.UVs = new Vector2[] { 
-        new Vector2( (float) ( image.XOffset + srcRectangle.Right) / (float) image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / (float)image.ActualHeight ),
-        new Vector2( (float) ( image.XOffset + srcRectangle.Right) / (float) image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Top)) / (float)image.ActualHeight ),
-        new Vector2( (float) ( image.XOffset + srcRectangle.Left) / (float) image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / (float)image.ActualHeight ),
-        new Vector2( (float) ( image.XOffset + srcRectangle.Left) / (float) image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Top)) / (float)image.ActualHeight )
+        new Vector2( (float) ( image.XOffset + srcRectangle.Right) / image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / image.ActualHeight ),
+        new Vector2( (float) ( image.XOffset + srcRectangle.Right) / image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Top)) / image.ActualHeight ),
+        new Vector2( (float) ( image.XOffset + srcRectangle.Left) / image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / image.ActualHeight ),
+        new Vector2( (float) ( image.XOffset + srcRectangle.Left) / image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Top)) / image.ActualHeight )
     };
 
         sbi.Vertices = new Vector3[] { 
@@ -235,10 +235,10 @@ public class SpriteBatch : MonoBehaviour
         SpriteBatchItem sbi = SpriteBatchItem.Pool.ObtainObject();
 
         sbi.UVs = new Vector2[] { 
-        new Vector2( (float) ( image.XOffset + srcRectangle.Right) / (float) image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / (float)image.ActualHeight ),
-        new Vector2( (float) ( image.XOffset + srcRectangle.Right) / (float) image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Top)) / (float)image.ActualHeight ),
-        new Vector2( (float) ( image.XOffset + srcRectangle.Left) / (float) image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / (float)image.ActualHeight ),
-        new Vector2( (float) ( image.XOffset + srcRectangle.Left) / (float) image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Top)) / (float)image.ActualHeight )
+        new Vector2( (float) ( image.XOffset + srcRectangle.Right) / image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / image.ActualHeight ),
+        new Vector2( (float) ( image.XOffset + srcRectangle.Right) / image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Top)) / image.ActualHeight ),
+        new Vector2( (float) ( image.XOffset + srcRectangle.Left) / image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / image.ActualHeight ),
+        new Vector2( (float) ( image.XOffset + srcRectangle.Left) / image.ActualWidth, (float) (image.ActualHeight - (image.YOffset + srcRectangle.Top)) / image.ActualHeight )
     };
         s = Mathf.Sin(rotation);
         c = Mathf.Cos(rotation);
@@ -326,20 +326,18 @@ public class SpriteBatch : MonoBehaviour
 
         foreach (SpriteBatchItem sbi in items)
         {
-            SpriteBatchItem temp = sbi;
-
             for (int vI = 0; vI < 4; vI++)
             {
-                vertices[vertIndex + vI] = temp.Vertices[vI];
+                vertices[vertIndex + vI] = sbi.Vertices[vI];
             }
             for (int uvI = 0; uvI < 4; uvI++)
             {
-                uvs[vertIndex + uvI] = temp.UVs[uvI];
+                uvs[vertIndex + uvI] = sbi.UVs[uvI];
             }
-            colors[vertIndex++] = temp.Color;
-            colors[vertIndex++] = temp.Color;
-            colors[vertIndex++] = temp.Color;
-            colors[vertIndex++] = temp.Color;
+            colors[vertIndex++] = sbi.Color;
+            colors[vertIndex++] = sbi.Color;
+            colors[vertIndex++] = sbi.Color;
+            colors[vertIndex++] = sbi.Color;
         }
 
         // Clearing first stops triangles that reference the old vertex count from being checked
@@ -362,8 +360,7 @@ public class SpriteBatch : MonoBehaviour
         // the batch.
         foreach (SpriteBatchItem sbi in items)
         {
-            SpriteBatchItem temp = sbi;
-            SpriteBatchItem.Pool.ReleaseObject(temp);
+            SpriteBatchItem.Pool.ReleaseObject(sbi);
         }
         items.Clear();
         inUse = false;
