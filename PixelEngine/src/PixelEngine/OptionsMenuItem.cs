@@ -10,7 +10,7 @@ namespace PixelEngine
 	public class OptionsMenuItem : HorizontalStack
 	{
         public static PixColor ItemHighlightColor = new PixColor(255, 255, 0, 255);
-        public static PixColor TextColor = new PixColor(255, 255, 255, 255);
+        public static PixColor TextColor = PixColor.White;
         public static PixFont Font = PixGame.Instance.DefaultFont;
         public static float ColumnWidth = PixGame.PixelScale * 50.0f;
 
